@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class SmoothFollowTarget : MonoBehaviour
+{
+    public Transform target;
+
+    public float height = 1f;
+
+    private void Update()
+    {
+        // Height scales the Y coordinate instead of adding an offset; for example, target y 2 with
+        // height 1.5 gives y 3.
+        Vector3 newpos = new Vector3(target.position.x, target.position.y * height, target.position.z);
+        transform.position = newpos;
+    }
+}
