@@ -11,12 +11,11 @@ public class PlayButtonAnimation : MonoBehaviour {
 
     private void OnEnable()
     {
-       
+        coroutine = StartCoroutine(CoroutinePlay(MoveSpeed));
     }
 
     /// <summary>
-    /// Nothing starts this coroutine. It moves the rope at most once per call after a 0.1 second
-    /// delay.
+    /// Started on each enable. It moves the rope at most once per call after a 0.1 second delay.
     /// </summary>
     IEnumerator CoroutinePlay(float speed)
     {
@@ -35,6 +34,7 @@ public class PlayButtonAnimation : MonoBehaviour {
 
     private void OnDisable()
     {
+        StopCoroutine(coroutine);
     }
 
 
