@@ -286,7 +286,7 @@ public static class Player
 		var water = Add<Renderer>("Water");
 		water.sharedMaterials = new[] { new Material { name = "water" }, new Material { name = "foam" } };
 		var queue = water.gameObject.AddComponent<SetRenderQueue>();
-		queue.queues = new[] { 3000 };
+		queue.queues = new[] { 3000, 3100 };
 		queue.queue = 2000;
 	}
 
