@@ -50,6 +50,11 @@ public class GameTests
 		return Find(name).GetComponent<Image>().sprite.name;
 	}
 
+	static bool[] Stars()
+	{
+		return new[] { "Star0", "Star1", "Star2" }.Select(Active).ToArray();
+	}
+
 	string ToLevels()
 	{
 		return Run("MainMenu.BtnEvents Play", "ModeSelection.SelectMode 0", "EnemySelection.Select");
@@ -78,6 +83,7 @@ public class GameTests
 		Assert.Equal(3f, PlayerPrefs.GetFloat("HorizontalTouch"));
 		Assert.Equal(1f, PlayerPrefs.GetFloat("VerticalTouch"));
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("MusicVolume"));
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("SoundVolume"));
 		Assert.Equal(0.5f, AudioListener.volume);
 		Assert.Equal(0.5f, Camera.main.GetComponent<AudioSource>().volume);
 		Assert.Contains("ad: showBannerAd", output.ToString());
@@ -155,8 +161,8 @@ public class GameTests
 		Assert.Contains("ad: ShowUnityRewardedVideo", Run("MainMenu.BtnEvents Play", "WatchModeRewardVideo.WatchVideo"));
 		Assert.Equal(1, PlayerPrefs.GetInt("UnlockedMode"));
 		Assert.False(Active("SurvivalLock"));
-		Run("ModeSelection.SelectMode 1");
-		Assert.Equal("EnvironmentSelection", Scene);
+		Run("ModeSelection.SelectMode 1", "EnvironmentSelection.Back");
+		Assert.False(Active("SurvivalLock"));
 	}
 
 	[Fact]
@@ -164,10 +170,10 @@ public class GameTests
 	{
 		PlayerPrefs.SetInt("SelectedEnemy", 2);
 		Run("MainMenu.BtnEvents Play", "ModeSelection.SelectMode 0");
-		Assert.True(Active("Enemy2") && Active("Name2") && !Active("Enemy0"));
+		Assert.True(Active("Enemy2") && Active("Name2") && !Active("Enemy0") && !Active("Name0"));
 		Assert.Equal("pressed 2", Sprite("Image2"));
 		Run("EnemySelection.SetEnemyAndLoad 1");
-		Assert.True(Active("Enemy1") && Active("Name1") && !Active("Enemy2"));
+		Assert.True(Active("Enemy1") && Active("Name1") && !Active("Enemy2") && !Active("Name2"));
 		Assert.Equal(new[] { "simple 0", "pressed 1", "simple 2" }, new[] { "Image0", "Image1", "Image2" }.Select(Sprite));
 		Assert.Equal(2, PlayerPrefs.GetInt("SelectedEnemy"));
 		Run("EnemySelection.Back");
@@ -187,7 +193,7 @@ public class GameTests
 		Assert.False(level1.GetChild(0).gameObject.activeSelf);
 		Assert.True(Find("Level3").transform.GetChild(0).gameObject.activeSelf);
 		Assert.True(level1.GetChild(1).GetChild(3).gameObject.activeSelf);
-		Assert.Equal("pressed 2", Sprite("Level2"));
+		Assert.Equal(new[] { "simple 1", "pressed 2" }, new[] { "Level1", "Level2" }.Select(Sprite));
 		Assert.True(Find("Level3").transform.GetChild(2).gameObject.activeSelf);
 		Run("LevelSelection.makeLevelSelected 3");
 		Assert.True(Active("LevelLocked"));
@@ -219,18 +225,22 @@ public class GameTests
 		Assert.Contains("ad: showInterstitialAd", Run("ModeSelection.SelectMode 1"));
 		Run("EnvironmentSelection.Back");
 		Assert.Equal("ModeSelection", Scene);
-		Run("ModeSelection.SelectMode 1", "EnvironmentSelection.SelectEnvironment 1");
-		Assert.Equal("Loading", Scene);
-		Run("wait 4");
-		Assert.Equal("Winterland", Scene);
-		Assert.True(RenderSettings.fog);
+		var environments = new[] { "ZombieTown", "Winterland", "InfectedCity", "Graveyard" };
+		for (int i = 0; i < environments.Length; i++) {
+			Run("ModeSelection.SelectMode 1", "EnvironmentSelection.SelectEnvironment " + i);
+			Assert.Equal("Loading", Scene);
+			Run("wait 4");
+			Assert.Equal(environments[i], Scene);
+			Assert.True(RenderSettings.fog);
+			Run("GamePlayManager.btnEvents Home", "MainMenu.BtnEvents Play");
+		}
 	}
 
 	[Fact]
 	public void LoadingFillsBothBarsShowsOneInterstitialThenOpensGamePlay()
 	{
 		ToLevels();
-		Assert.Contains("ad: HideBannerAd", Run("LevelSelection.makeLevelSelected 0"));
+		Assert.Contains("ad: HideBannerAd\nad: LoadInterstitial\n", Run("LevelSelection.makeLevelSelected 0"));
 		var bar1 = Find("Bar1").GetComponent<Image>();
 		var bar2 = Find("Bar2").GetComponent<Image>();
 		var loading = Run("wait 1");
@@ -280,13 +290,14 @@ public class GameTests
 	public void PauseMenuPausesResumesRestartsGoesHomeAndNext()
 	{
 		ToGamePlay();
-		Run("GamePlayManager.btnEvents Pause");
+		Assert.Contains("sound click", Run("GamePlayManager.btnEvents Pause"));
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Active("PausePanel") && !Active("PlayPanel"));
 		Assert.True(Find("GamePlaySource").GetComponent<AudioSource>().mute);
 		Run("GamePlayManager.btnEvents Resume");
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Active("PlayPanel") && !Active("PausePanel"));
+		Assert.True(Find("PanelSound").GetComponent<AudioSource>().mute);
 		Run("GamePlayManager.UpdateScore 9", "GamePlayManager.btnEvents Restart");
 		Assert.Equal("0", Find("Score").GetComponent<Text>().text);
 		Run("GamePlayManager.btnEvents Next");
@@ -311,7 +322,7 @@ public class GameTests
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("sound complete", shown);
 		Run("GamePlayManager.SaveCurrentLevelStars 2", "GamePlayManager.SaveBestScore 300");
-		Assert.True(Active("Star0") && Active("Star1") && !Active("Star2"));
+		Assert.Equal(new[] { true, true, false }, Stars());
 		Assert.Equal(2, PlayerPrefs.GetInt("Stars00"));
 		Assert.Equal("Best Score Are 300", Find("BestScore").GetComponent<Text>().text);
 	}
@@ -401,7 +412,9 @@ public class GameTests
 	{
 		Run("wait 0.2");
 		Assert.Equal(1f, Find("Rope").transform.position.y, 3);
-		Run("disable PlayButton", "enable PlayButton", "wait 0.2");
+		Run("disable PlayButton", "enable PlayButton", "disable PlayButton", "wait 0.2");
+		Assert.Equal(1f, Find("Rope").transform.position.y, 3);
+		Run("enable PlayButton", "wait 0.2");
 		Assert.Equal(2f, Find("Rope").transform.position.y, 3);
 	}
 
@@ -417,7 +430,7 @@ public class GameTests
 	[Fact]
 	public void LaterRunRestoresSavedVolumesAndSensitivityAndHidesRemoveAds()
 	{
-		Run("slide Music 0.8", "slide Sound 0.2", "slide SliderX 4", "slide SliderY 2");
+		Run("slide Music 0.8", "slide Sound 0.2", "slide SliderX 4", "slide SliderY 2", "MainMenu.BtnEvents Tilt");
 		PlayerPrefs.SetInt("RemoveAds", 1);
 		Run("wait 0");
 		Assert.False(Active("RemoveAds"));
@@ -426,6 +439,8 @@ public class GameTests
 		Assert.Equal(0.8f, Camera.main.GetComponent<AudioSource>().volume);
 		Assert.Equal(0.2f, AudioListener.volume);
 		Assert.False(Active("RemoveAds"));
+		Run("MainMenu.BtnEvents Settings");
+		Assert.Equal("pressed 2", Sprite("Steer2"));
 	}
 
 	[Fact]
@@ -434,7 +449,7 @@ public class GameTests
 		PlayerPrefs.SetInt("Level0", LevelSelection.totalLevels);
 		ToLevels();
 		Assert.DoesNotContain("scene", Run("WatchRewardVideo.WatchVideo"));
-		Run("LevelSelection.makeLevelSelected 14", "wait 4", "GamePlayManager.LevelComplete");
+		Assert.Contains("Completed All", Run("LevelSelection.makeLevelSelected 14", "wait 4", "GamePlayManager.LevelComplete"));
 		Assert.Equal(LevelSelection.totalLevels, PlayerPrefs.GetInt("Level0"));
 		Run("GamePlayManager.btnEvents Next");
 		Assert.Equal("EnemySelection", Scene);
@@ -444,10 +459,14 @@ public class GameTests
 	public void StarsAndBestScoreKeepTheHigherValue()
 	{
 		ToGamePlay();
-		Run("GamePlayManager.SaveCurrentLevelStars 3", "GamePlayManager.SaveCurrentLevelStars 1", "GamePlayManager.SaveBestScore 300", "GamePlayManager.SaveBestScore 100");
+		Run("GamePlayManager.SaveCurrentLevelStars 3");
+		Assert.Equal(new[] { true, true, true }, Stars());
+		Run("GamePlayManager.SaveCurrentLevelStars 2");
+		Assert.Equal(new[] { true, true, false }, Stars());
+		Run("GamePlayManager.SaveCurrentLevelStars 1", "GamePlayManager.SaveBestScore 300", "GamePlayManager.SaveBestScore 100");
+		Assert.Equal(new[] { true, false, false }, Stars());
 		Assert.Equal(3, PlayerPrefs.GetInt("Stars00"));
 		Assert.Equal(300, PlayerPrefs.GetInt("BestScore"));
 		Assert.Equal("Best Score Are 300", Find("BestScore").GetComponent<Text>().text);
-		Assert.True(Active("Star0") && !Active("Star2"));
 	}
 }
