@@ -58,7 +58,7 @@ public static class Player
 			case "show":
 				Console.WriteLine("scene " + Engine.scenes[Engine.loaded].name + " timeScale " + Time.timeScale + " volume " + AudioListener.volume + " fog " + (RenderSettings.fog ? "on" : "off"));
 				foreach (var g in Engine.roots)
-					Show(g, g.name);
+					Show(g, "");
 				break;
 			case "prefs":
 				foreach (var pref in File.ReadAllLines(PlayerPrefs.file))
@@ -101,6 +101,7 @@ public static class Player
 
 	static void Show(GameObject g, string path)
 	{
+		path += g.name;
 		var line = path + (g.activeSelf ? " on" : " off");
 		foreach (var c in g.components)
 			line += c switch {
@@ -116,7 +117,7 @@ public static class Player
 			line += " at " + at.x + " " + at.y + " " + at.z;
 		Console.WriteLine(line);
 		for (int i = 0; i < g.transform.childCount; i++)
-			Show(g.transform.GetChild(i).gameObject, path + "/" + g.transform.GetChild(i).gameObject.name);
+			Show(g.transform.GetChild(i).gameObject, path + "/");
 	}
 
 	static GameObject Make(string name, GameObject parent = null, bool active = true)
