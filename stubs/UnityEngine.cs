@@ -316,9 +316,9 @@ namespace UnityEngine
 			return prefs.GetValueOrDefault(key) is int value ? value : 0;
 		}
 
-		public static float GetFloat(string key)
+		public static float GetFloat(string key, float defaultValue = 0)
 		{
-			return prefs.GetValueOrDefault(key) is float value ? value : 0;
+			return prefs.GetValueOrDefault(key) is float value ? value : defaultValue;
 		}
 
 		public static void SetInt(string key, int value)

@@ -128,7 +128,7 @@ public class GameTests
 		Run("slide Music 0.8", "slide Sound 0.3", "slide SliderX 5", "slide SliderY 2");
 		Assert.Equal(0.8f, Camera.main.GetComponent<AudioSource>().volume);
 		Assert.Equal(0.3f, AudioListener.volume);
-		Assert.Equal(new[] { 0.8f, 0.3f, 5f, 2f }, new[] { "MusicVolume", "SoundVolume", "HorizontalTouch", "VerticalTouch" }.Select(PlayerPrefs.GetFloat));
+		Assert.Equal(new[] { 0.8f, 0.3f, 5f, 2f }, new[] { "MusicVolume", "SoundVolume", "HorizontalTouch", "VerticalTouch" }.Select(key => PlayerPrefs.GetFloat(key)));
 	}
 
 	[Fact]
@@ -143,8 +143,10 @@ public class GameTests
 	[Fact]
 	public void ModeSelectionShowsBestScoreAndKeepsSurvivalLocked()
 	{
+		Run("enable DeleteAll");
 		PlayerPrefs.SetInt("BestScore", 120);
 		Run("MainMenu.BtnEvents Play");
+		Assert.Equal(0.5f, AudioListener.volume);
 		Assert.Equal("120", Find("BestScore").GetComponent<Text>().text);
 		Assert.True(Active("SurvivalLock"));
 		Run("ModeSelection.SelectMode 1");
@@ -325,6 +327,8 @@ public class GameTests
 		Assert.Equal(new[] { true, true, false }, Stars());
 		Assert.Equal(2, PlayerPrefs.GetInt("Stars00"));
 		Assert.Equal("Best Score Are 300", Find("BestScore").GetComponent<Text>().text);
+		Run("GamePlayManager.btnEvents Restart", "GamePlayManager.LevelComplete");
+		Assert.Equal(1, PlayerPrefs.GetInt("Level0"));
 	}
 
 	[Fact]
@@ -404,7 +408,7 @@ public class GameTests
 		Find("Target").transform.position = new Vector3(4, 5, 6);
 		Run("wait 0");
 		var at = Find("Follower").transform.position;
-		Assert.Equal((4f, 5f, 6f), (at.x, at.y, at.z));
+		Assert.Equal((4f, 6f, 6f), (at.x, at.y, at.z));
 	}
 
 	[Fact]

@@ -32,7 +32,7 @@ public class EnemySelection : MonoBehaviour
 	}
 	void SetSounds ()
 	{
-		AudioListener.volume = PlayerPrefs.GetFloat ("SoundVolume");
+		AudioListener.volume = PlayerPrefs.GetFloat ("SoundVolume", 0.5f);
 		
 	}
 

@@ -173,8 +173,8 @@ public class GamePlayManager : MonoBehaviour
 	// takes about 3.3 real seconds.
 	Time.timeScale = 0.3f;
 		// Unlocks the next level only if this one is the highest reached; replaying an earlier
-		// level still adds one.
-		if (PlayerPrefs.GetInt (CurrentLevelPrefString) < LevelSelection.totalLevels) {
+		// level unlocks nothing.
+		if (LevelSelection.selectedLevel == PlayerPrefs.GetInt (CurrentLevelPrefString) && PlayerPrefs.GetInt (CurrentLevelPrefString) < LevelSelection.totalLevels) {
 			PlayerPrefs.SetInt (CurrentLevelPrefString, PlayerPrefs.GetInt (CurrentLevelPrefString) + 1);
 		} else {
 			Debug.Log ("Completed All");

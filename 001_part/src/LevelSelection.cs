@@ -50,7 +50,7 @@ public class LevelSelection : MonoBehaviour
 
 	void SetSounds ()
 	{
-		AudioListener.volume = PlayerPrefs.GetFloat ("SoundVolume");
+		AudioListener.volume = PlayerPrefs.GetFloat ("SoundVolume", 0.5f);
 
 	}
 	public void GiveReward(){

@@ -17,7 +17,7 @@ public class ModeSelection : MonoBehaviour {
 		CheckUnlockMode ();
 	}
 	void SetSounds(){
-		AudioListener.volume = PlayerPrefs.GetFloat("SoundVolume");
+		AudioListener.volume = PlayerPrefs.GetFloat("SoundVolume", 0.5f);
 	}
 	void ShowBestScore() {
 		BestScoreText.text = PlayerPrefs.GetInt ("BestScore").ToString ();

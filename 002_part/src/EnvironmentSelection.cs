@@ -24,8 +24,8 @@ public class EnvironmentSelection : MonoBehaviour {
 	}
 
 	void SetSounds(){
-		// Before any volume is saved, GetFloat returns 0, which silences all audio.
-		AudioListener.volume = PlayerPrefs.GetFloat("SoundVolume");
+		// Before any volume is saved, the main menu's default 0.5 is used.
+		AudioListener.volume = PlayerPrefs.GetFloat("SoundVolume", 0.5f);
 	}
 
 	/// <summary>

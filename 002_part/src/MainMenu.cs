@@ -42,6 +42,8 @@ public class MainMenu : MonoBehaviour {
 		// fire its change callbacks.
 		setValuesInStart ();
 		SoundVolumeSetting ();
+		ad.mute = PlayerPrefs.GetInt ("SoundSystem") == 1;
+		Camera.main.GetComponent <AudioSource> ().mute = PlayerPrefs.GetInt ("MusicSystem") == 1;
 		if (PlayerPrefs.GetInt ("RemoveAds")==1)
 		btn.SetActive(false);
 		
@@ -190,8 +192,7 @@ public class MainMenu : MonoBehaviour {
 		} else if (name == "Buttons") {
 			SteerControlsSet(0);
 		}else if (name == "Sounds") {
-			// SoundSystem 1 means muted. The value is only toggled here and does not reapply the
-			// mute on the next Start.
+			// SoundSystem 1 means muted. Start reapplies the saved mute.
 			if (PlayerPrefs.GetInt ("SoundSystem") == 0) {
 				PlayerPrefs.SetInt ("SoundSystem", 1);
 				ad.mute = true;

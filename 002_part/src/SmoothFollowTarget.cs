@@ -8,9 +8,9 @@ public class SmoothFollowTarget : MonoBehaviour
 
     private void Update()
     {
-        // Height scales the Y coordinate instead of adding an offset; for example, target y 2 with
-        // height 1.5 gives y 3.
-        Vector3 newpos = new Vector3(target.position.x, target.position.y * height, target.position.z);
+        // Height is a fixed offset above the target; for example, target y 2 with height 1.5 gives
+        // y 3.5.
+        Vector3 newpos = new Vector3(target.position.x, target.position.y + height, target.position.z);
         transform.position = newpos;
     }
 }
