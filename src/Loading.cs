@@ -17,16 +17,14 @@ public class Loading : MonoBehaviour
 	
     void Start()
     {
-        // Mode 0 always loads the GamePlay scene; LevelSelection.LevelToLoad is read but unused.
+        // Mode 0 always loads the GamePlay scene.
         if (ModeSelection.selectedMode == 0)
         {
-            string sceneName = LevelSelection.LevelToLoad;
             asyn = SceneManager.LoadSceneAsync("GamePlay");
         }
         else
         {
-            string sceneName = EnvironmentSelection.env;
-            asyn = SceneManager.LoadSceneAsync(sceneName);
+            asyn = SceneManager.LoadSceneAsync(EnvironmentSelection.env);
         }
     }
 	
