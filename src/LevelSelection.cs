@@ -19,7 +19,7 @@ public class LevelSelection : MonoBehaviour
 	public static int selectedLevel;
 	public AudioSource ad;
 	public AudioClip btnclick;
-	bool isFirstTime;
+	bool firstSelectionDone;
 	string currentLevelPrefString, currentStarsPrefString;
 	public static string LevelToLoad;
 	void Start ()
@@ -114,9 +114,9 @@ public class LevelSelection : MonoBehaviour
 	{
 
 		if (level_no <= PlayerPrefs.GetInt (currentLevelPrefString)) {
-			// isFirstTime is false only during the call from Start, so that call highlights
+			// firstSelectionDone is false only during the call from Start, so that call highlights
 			// without loading; later taps load right away.
-			if (isFirstTime) {
+			if (firstSelectionDone) {
 				ad.PlayOneShot (btnclick);
 				ShowLevelSelectedSprite (level_no);
 				index = level_no;
@@ -124,7 +124,7 @@ public class LevelSelection : MonoBehaviour
 			}
 			ShowLevelSelectedSprite(level_no);
 			index = level_no;
-			isFirstTime = true;
+			firstSelectionDone = true;
 		} else {
 			
 			LevelLocked.SetActive (true);
