@@ -429,7 +429,7 @@ public class GameTests
 		Assert.Equal("", File.ReadAllText(PlayerPrefs.file).Trim());
 	}
 
-	// Rules the jobs rest on
+	// Saved settings, level limits, stars and best score
 
 	[Fact]
 	public void LaterRunRestoresSavedVolumesAndSensitivityAndHidesRemoveAds()
@@ -453,7 +453,7 @@ public class GameTests
 		PlayerPrefs.SetInt("Level0", LevelSelection.totalLevels);
 		ToLevels();
 		Assert.DoesNotContain("scene", Run("WatchRewardVideo.WatchVideo"));
-		Assert.Contains("Completed All", Run("LevelSelection.makeLevelSelected 14", "wait 4", "GamePlayManager.LevelComplete"));
+		Assert.Contains("Completed All", Run("LevelSelection.makeLevelSelected " + LevelSelection.totalLevels, "wait 4", "GamePlayManager.LevelComplete"));
 		Assert.Equal(LevelSelection.totalLevels, PlayerPrefs.GetInt("Level0"));
 		Run("GamePlayManager.btnEvents Next");
 		Assert.Equal("EnemySelection", Scene);
