@@ -156,8 +156,7 @@ public class GamePlayManager : MonoBehaviour
 	/// Can go negative if EnemyKilled is called more often than totalEnemies.
 	/// </summary>
 	public void CalculateRemainingEnemies(){
-		int rem = totalEnemies - killed;
-		ShowRemainingEnemies (rem);
+		ShowRemainingEnemies (totalEnemies - killed);
 	}
 
 	public void UpdateWave(int wave){

@@ -138,8 +138,7 @@ public class LevelSelection : MonoBehaviour
 		if (index <= currentLevel) {
 			selectedLevel=index;
 			// Scene names count from 1, so index 0 loads "Level1" through the Loading scene.
-			int nextlevel = index + 1;
-			LevelToLoad = "Level" + nextlevel;
+			LevelToLoad = "Level" + (index + 1);
 			SceneManager.LoadScene ("Loading");
 		}
 	}

@@ -10,7 +10,6 @@ public class SmoothFollowTarget : MonoBehaviour
     {
         // Height is a fixed offset above the target; for example, target y 2 with height 1.5 gives
         // y 3.5.
-        Vector3 newpos = new Vector3(target.position.x, target.position.y + height, target.position.z);
-        transform.position = newpos;
+        transform.position = new Vector3(target.position.x, target.position.y + height, target.position.z);
     }
 }
